@@ -239,7 +239,7 @@ public class LoadData : OnStateLoadedListener {
 			// success is set only when both colours read back equal to what was written. The stage
 			// is not checked.
 			if (PlayerPrefs.GetInt ("baseColor") == colorBase && PlayerPrefs.GetInt ("partsColor") == colorParts)
-				success = true;
+				this.success = true;
 			loading = false;
 			Debug.Log("saved stadium:" + stadium);
 		} else {
