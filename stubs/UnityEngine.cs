@@ -66,11 +66,11 @@ namespace UnityEngine {
 
 		public GameObject (string name) {
 			this.name = name;
-			AddComponent<Transform> ();
+			transform = AddComponent<Transform> ();
 			Engine.objects.Add (this);
 		}
 
-		public Transform transform { get { return GetComponent<Transform> (); } }
+		public Transform transform { get; private set; }
 
 		public T AddComponent<T> () where T : Component, new () {
 			T component = new T ();
