@@ -166,7 +166,7 @@ public class TouchCamera : MonoBehaviour {
 					}
 				}
 
-			} else {
+			} else if (Input.touchCount > 1) {
 			// The first two-finger frame only records the baseline vector and its length. No
 			// rotation or zoom happens on that frame.
 			if (oldTouchPositions [1] == null) {

@@ -101,6 +101,9 @@ public class ViewerTests {
 		Near (start, Main.position);
 		Frame ("touch 850 500 50 0");
 		Near (start + new Vector3 (-0.5f, 0, 0), Main.position);
+		Main.position = start + new Vector3 (10, 0, 0);
+		Frame ("touch 900 500 50 0");
+		Near (start + new Vector3 (10, 0, 0), Main.position);
 	}
 
 	[Fact]
