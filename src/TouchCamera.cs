@@ -104,7 +104,6 @@ public class TouchCamera : MonoBehaviour {
 		// at the distance it already has.
 		distance = Vector3.Distance (transform.position,hit.point);
 		
-		x = x;
 		y = 20.17f;
 		
 		Quaternion rotation = Quaternion.Euler (y, x, 0);
