@@ -146,18 +146,18 @@ public class TouchCamera : MonoBehaviour {
 					// Old minus new makes the scene follow the finger. Screen Y becomes world Z,
 					// and the scale turns pixels into world units: a 50 px drag at
 					// orthographicSize 10 and pixelHeight 1000 moves 50*10/1000*2 = 1 unit.
-					var zoom = (Vector3)(oldTouchPositions [0].Value - newTouchPosition);
-					zoom.z = zoom.y;
-					zoom.y = 0;
-					var calculate = transform.TransformDirection (zoom * camera.orthographicSize / camera.pixelHeight * 2);
+					var screenDelta = (Vector3)(oldTouchPositions [0].Value - newTouchPosition);
+					screenDelta.z = screenDelta.y;
+					screenDelta.y = 0;
+					var worldDelta = transform.TransformDirection (screenDelta * camera.orthographicSize / camera.pixelHeight * 2);
 					// Y is dropped after TransformDirection so a pan never changes height.
-					var AlteredZoom = new Vector3 (calculate.x, 0, calculate.z);
+					var panStep = new Vector3 (worldDelta.x, 0, worldDelta.z);
 					// A step that would take the centre point past ±border is skipped. The stored
 					// touch is then left unchanged, so the next delta is measured from the last
 					// accepted position.
-					if ((hit.point.x + AlteredZoom.x > -border) && (hit.point.x + AlteredZoom.x < border)) {
-						if((hit.point.z + AlteredZoom.z > -border ) && (hit.point.z + AlteredZoom.z < border)){
-							transform.position += AlteredZoom;
+					if ((hit.point.x + panStep.x > -border) && (hit.point.x + panStep.x < border)) {
+						if((hit.point.z + panStep.z > -border ) && (hit.point.z + panStep.z < border)){
+							transform.position += panStep;
 
 							oldTouchPositions[0] = newTouchPosition;
 
